@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Goals are evaluated in priority order; the first returning false decides the full goal and world
+/// state.
+/// </summary>
+public class StandardEnemy : GoapActor
+{
+    public AlternativeGoal [] alternativeGoals;
+
+    public GoapAgent agent;
+	// Use this for initialization
+	void Start () 
+    {
+        alternativeGoals = GetComponents<AlternativeGoal> ();
+        // Ascending order, so the lowest priority value is consulted first.
+        alternativeGoals = alternativeGoals.OrderBy (g=>g.priority).ToArray ();
+        agent = GetComponent<GoapAgent>();
+        // Agent and this component start disabled; something else must enable them for planning to
+        // begin.
+        agent.enabled = false;
+        enabled = false;
+	}	
+    public override HashSet<KeyValuePair<string, object>> getWorldState()
+    {
+        HashSet<KeyValuePair<string, object>> world = new HashSet<KeyValuePair<string, object>>();
+        bool bCheckAlert;
+        foreach (AlternativeGoal g in alternativeGoals)
+        {
+            bCheckAlert = g.AddWorldData(world);
+            if (!bCheckAlert)
+            {
+                // Early return skips the default facts below, so the chosen goal's data is the
+                // full world state.
+                return world;
+            }
+        }
+        // Defaults used only when every goal deferred: not ready to attack and not at a safe
+        // distance.
+        world.Add(new KeyValuePair<string, object>("isAttackReady", false));
+        world.Add(new KeyValuePair<string, object>("isSafeDistanceFromTarget", false));
+        return world;
+    }
+    public override HashSet<KeyValuePair<string, object>> createGoalState()
+    {
+        HashSet<KeyValuePair<string, object>> goal = new HashSet<KeyValuePair<string, object>>();        
+        bool bCheckAlert;
+        foreach (AlternativeGoal g in alternativeGoals)
+        {
+            bCheckAlert = g.AddGoal(goal);
+            if (!bCheckAlert)
+            {
+                return goal;
+            }
+        }
+        // Fallback when no goal claims priority: attack the player.
+        goal.Add(new KeyValuePair<string, object>("attackPlayer", true));
+        return goal;
+    }
+    public void Jump ()
+    {}
+    public void Move (Vector3 dir)
+    {}
+}
