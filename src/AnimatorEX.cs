@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.Experimental.Director;
 
 /// <summary>
 /// This class provides a facade for several API's for the Animator, namely 

@@ -159,11 +159,10 @@ public class CharacterStats : MonoBehaviour
             float movement = _movementSpeed;
             if(overrides.Count > 0)
             {
-                // The value from each override is thrown away, so overrides never change movement
-                // speed.
+                // As for the other stats, only the last override in the list counts.
                 overrides.ForEach(x => 
                 {
-                    float tempValue = x.GetMovementSpeed(_movementSpeed);
+                    movement = x.GetMovementSpeed(_movementSpeed);
                 });
             }
 
@@ -246,6 +245,8 @@ public class CharacterStats : MonoBehaviour
     {
         if (combat == null) return;
 
+        this.combat = combat;
+
         // Subscribes without ever unsubscribing; calling this again for the same Combat doubles
         // every handler.
         combat.OnAttacked += Attacked;
@@ -278,8 +279,7 @@ public class CharacterStats : MonoBehaviour
 
     public void ApplyDamage(float damage)
     {
-        // Not clamped at zero. Negative damage, such as the remainder from a broken shield, raises
-        // health.
+        // Not clamped at zero. Negative damage raises health.
         health -= damage;
 
         if(OnHealthUpdate != null)

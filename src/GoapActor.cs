@@ -108,7 +108,7 @@ public abstract class GoapActor : MonoBehaviour, IGoap
     {
         collidedWithAction = other;
     }
-    void ApplyMovement (Vector3 v)
+    protected void ApplyMovement (Vector3 v)
     {
         if (HasMovement())
         {
@@ -125,7 +125,7 @@ public abstract class GoapActor : MonoBehaviour, IGoap
     protected virtual void ApplyAvoidance (ref Vector3 v)
     {
     }
-    bool HasMovement ()
+    protected bool HasMovement ()
     {
         return movement != null && movement.enabled;
     }

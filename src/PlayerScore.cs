@@ -20,6 +20,8 @@ public class PlayerScore : MonoBehaviour {
             stack_lives.Push((GameObject)obj);
         }
         player.OnScoreUpdate += ScoreUpdate;
+        // The player's stats may not be set yet, so they are taken from its object.
+        player.GetComponent<CharacterStats>().OnDeath += OnDeath;
     }
 	
 	// Update is called once per frame

@@ -47,12 +47,12 @@ public class ShieldConfig : AttackBaseConfig
     {
        if(hpSheild)
        {
-           // Once health drops to zero or below, the negative remainder is written into
-           // actualDamage. For example, 5 shield health against 8 damage leaves -3.
-           health -= receivingAction.actualDamage;
-           if(health <= 0)
+           // An intact shield absorbs the hit, and the hit that breaks it lets only the remainder
+           // through. For example, 5 shield health against 8 damage lets 3 through.
+           if(health > 0)
            {
-               receivingAction.actualDamage = health;
+               health -= receivingAction.actualDamage;
+               receivingAction.actualDamage = health < 0 ? -health : 0;
            }
        }
        else

@@ -6,11 +6,12 @@ using System.Linq;
 /// Goals are evaluated in priority order; the first returning false decides the full goal and world
 /// state.
 /// </summary>
-public class StandardEnemy : GoapActor
+public class StandardEnemy : EnemyActor
 {
     public AlternativeGoal [] alternativeGoals;
 
     public GoapAgent agent;
+    public int jumpTypeId = 2;
 	// Use this for initialization
 	void Start () 
     {
@@ -59,8 +60,29 @@ public class StandardEnemy : GoapActor
         goal.Add(new KeyValuePair<string, object>("attackPlayer", true));
         return goal;
     }
+    /// <summary>
+    /// Hands the end of a plan on to every goal, so they resume watching.
+    /// </summary>
+    public override void actionsFinished()
+    {
+        base.actionsFinished();
+        foreach (AlternativeGoal g in alternativeGoals)
+        {
+            g.OnActionsFinished();
+        }
+    }
     public void Jump ()
-    {}
+    {
+        if (HasMovement())
+        {
+            movement.PerformAction(jumpTypeId);
+        }
+    }
+    /// <summary>
+    /// Steers along dir at movement speed, as moveAgent does.
+    /// </summary>
     public void Move (Vector3 dir)
-    {}
+    {
+        ApplyMovement(dir.normalized * stats.movementSpeed);
+    }
 }

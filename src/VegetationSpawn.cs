@@ -33,9 +33,9 @@ public class VegetationSpawn : MonoBehaviour
 	}	    
     void SpawnGrass(int i)
     {
-        // Integer division: with 6 objects the step is 60 degrees; with 7 it becomes 51, leaving a
-        // gap at the end. numOfObjs of 0 skips the loop.
-        Vector3 v = transform.position + (Quaternion.Euler (new Vector3 (0, 360 / numOfObjs * i, 0)) * new Vector3 (0, 0, 1) * radius);
+        // The step is 360 / numOfObjs degrees, e.g. about 51.4 with 7 objects. numOfObjs of 0 skips
+        // the loop.
+        Vector3 v = transform.position + (Quaternion.Euler (new Vector3 (0, 360f / numOfObjs * i, 0)) * new Vector3 (0, 0, 1) * radius);
         GameObject go;
         go = Instantiate(spawnObj, v, Quaternion.identity) as GameObject;
         // Parented so the spawned plants move and are destroyed with the spawner.

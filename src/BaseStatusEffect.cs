@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for status effects added to a character. The effect removes itself once duration has run,
+/// so a subclass undoes its work in OnDisable.
+/// </summary>
+public class BaseStatusEffect : MonoBehaviour
+{
+    public float duration = 5f;
+
+    protected CharacterStats stats;
+    protected Combat combat;
+
+    float endTime;
+
+    /// <summary>
+    /// Share of the duration that has run: 0 when added, 1 or more once it has run out.
+    /// </summary>
+    public float durationPercentage
+    {
+        get { return 1 - (endTime - Time.time) / duration; }
+    }
+
+    // Awake, since the subclasses declare their own Start and read stats and combat there.
+    void Awake()
+    {
+        stats = GetComponent<CharacterStats>();
+        combat = GetComponent<Combat>();
+        endTime = Time.time + duration;
+        Invoke("EndEffect", duration);
+    }
+
+    void EndEffect()
+    {
+        Destroy(this);
+    }
+
+    protected virtual void OnDisable()
+    {
+    }
+}
