@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Base for status effects added to a character. The effect removes itself once duration has run,
@@ -11,14 +12,14 @@ public class BaseStatusEffect : MonoBehaviour
     protected CharacterStats stats;
     protected Combat combat;
 
-    float endTime;
+    float startTime;
 
     /// <summary>
     /// Share of the duration that has run: 0 when added, 1 or more once it has run out.
     /// </summary>
     public float durationPercentage
     {
-        get { return 1 - (endTime - Time.time) / duration; }
+        get { return (Time.time - startTime) / duration; }
     }
 
     // Awake, since the subclasses declare their own Start and read stats and combat there.
@@ -26,12 +27,17 @@ public class BaseStatusEffect : MonoBehaviour
     {
         stats = GetComponent<CharacterStats>();
         combat = GetComponent<Combat>();
-        endTime = Time.time + duration;
-        Invoke("EndEffect", duration);
+        startTime = Time.time;
+        StartCoroutine(EndAfterDuration());
     }
 
-    void EndEffect()
+    // Checked every frame, so a duration set after the effect is added still counts.
+    IEnumerator EndAfterDuration()
     {
+        while (durationPercentage < 1)
+        {
+            yield return null;
+        }
         Destroy(this);
     }
 

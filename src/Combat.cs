@@ -288,7 +288,8 @@ public class Combat : BaseComponent
 
     public void CompleteAction()
     {
-        performingAction = null;
+        // The finished action stays selected: SelectAction chains its NextAction from it, and a
+        // state left for idle (Shield) still reads it in Exit.
         ResetForces();
     }
 

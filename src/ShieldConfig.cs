@@ -45,6 +45,9 @@ public class ShieldConfig : AttackBaseConfig
 
     public override void PostProcessing(AttackBaseConfig receivingAction)
     {
+       // The shield stays the selected action after it is lowered; only a raised shield acts.
+       if (!IsShieldActive()) return;
+
        if(hpSheild)
        {
            // An intact shield absorbs the hit, and the hit that breaks it lets only the remainder
