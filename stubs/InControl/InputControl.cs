@@ -5,8 +5,8 @@ namespace InControl
     public class InputControl
     {
         /// <summary>Seconds a control is held before WasRepeated, then between repeats.</summary>
-        public const float FirstRepeatDelay = 0.8f;
-        public const float RepeatDelay = 0.1f;
+        const float FirstRepeatDelay = 0.8f;
+        const float RepeatDelay = 0.1f;
 
         float pending;
         bool lastState;

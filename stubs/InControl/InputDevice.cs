@@ -7,7 +7,7 @@ namespace InControl
     public class InputDevice
     {
         /// <summary>A device with no controls bound; every control reads zero.</summary>
-        public static readonly InputDevice Null = new InputDevice("None");
+        internal static readonly InputDevice Null = new InputDevice("None");
 
         public string Name;
         public string Meta;

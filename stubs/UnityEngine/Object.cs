@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0); }
 
@@ -179,13 +178,11 @@ namespace UnityEngine
         public override string name
         {
             get { return owner.name; }
-            set { owner.name = value; }
         }
 
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }

@@ -51,9 +51,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public Vector3 normal;
-        public float distance;
     }
 
     public static class Physics
@@ -63,10 +61,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             if (origin.y < 0 || direction.y >= 0) return false;
-            float distance = origin.y / -direction.normalized.y;
-            hitInfo.point = origin + direction.normalized * distance;
             hitInfo.normal = Vector3.up;
-            hitInfo.distance = distance;
             return true;
         }
 
