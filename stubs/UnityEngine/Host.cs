@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: the host-facing side. Host resets the scene and the clock, steps
 // frames in Unity's order and sets input; Time, Input and Debug read from it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -116,6 +116,7 @@ namespace UnityEngine
         static bool Serialized(Type type)
         {
             if (type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)) return true;
+            if (typeof(Delegate).IsAssignableFrom(type)) return false;
             if (type.IsArray) return Serialized(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(type.GetGenericArguments()[0]);
             return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? string.Empty).StartsWith("System");
