@@ -81,7 +81,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent require in type.GetCustomAttributes<RequireComponent>(true))
             {
