@@ -36,7 +36,7 @@ public class InputTests : SceneTest
     {
         InputDevice pad = Pad("Pad");
         GameObject menu = Make("Menu");
-        ButtonManagerFields(menu, out InterfaceMovement.Button[] buttons);
+        InterfaceMovement.Button[] buttons = ButtonRow(menu);
         GameObject focus = Make("Focus", menu.transform);
         focus.AddComponent<InterfaceMovement.ButtonFocus>();
         menu.SetActive(true);
@@ -54,9 +54,10 @@ public class InputTests : SceneTest
         Assert.Equal(buttons[2].transform.position, focus.transform.position);
     }
 
-    static void ButtonManagerFields(GameObject menu, out InterfaceMovement.Button[] buttons)
+    /// <summary>Three buttons in a row under a ButtonManager that focuses the first.</summary>
+    static InterfaceMovement.Button[] ButtonRow(GameObject menu)
     {
-        buttons = new InterfaceMovement.Button[3];
+        InterfaceMovement.Button[] buttons = new InterfaceMovement.Button[3];
         for (int i = 0; i < 3; i++)
         {
             GameObject button = Make("Button" + i, menu.transform);
@@ -70,6 +71,7 @@ public class InputTests : SceneTest
             buttons[i + 1].left = buttons[i];
         }
         menu.AddComponent<InterfaceMovement.ButtonManager>().focusedButton = buttons[0];
+        return buttons;
     }
 
     [Fact]
