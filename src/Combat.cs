@@ -92,9 +92,10 @@ public class Combat : BaseComponent
     public bool CanAttack()
     {
         // The veto clears itself, so each veto blocks exactly one attempt and drops the selected
-        // action.
+        // action, closing the box that its Initialize opened.
         if(bPreventAttack)
         {
+            performingAction.ResetActionBox();
             performingAction = null;
             bPreventAttack = false;
             return false;

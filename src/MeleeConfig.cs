@@ -72,8 +72,9 @@ public class MeleeConfig : AttackBaseConfig
     }
     public override void ResetActionBox ()
     {
-        // Overrides the base time-based disable; clears hits so the swing can land again.
+        // Clears hits so the swing can land again, and closes a clip-less box as the base does.
         box.ResetForNextFrameAttack();
+        base.ResetActionBox();
     }    
     public void CopyAction (MeleeConfig copy)
     {

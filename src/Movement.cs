@@ -93,10 +93,10 @@ public class Movement : ActionBasedComponent<Movement>
         UpdateFSM();
         ApplyMovementToComponent(input * Time.deltaTime);
         // Continuous movement needs fresh input every frame; clearing here stops the character
-        // once keys are released.
+        // once keys are released, while y keeps jump and fall speed.
         if (GetCurrentState() == Continuous.Instance)
         {
-            input = Vector3.zero;
+            ClearInput();
         }
     }
 

@@ -20,7 +20,7 @@ public class Poison : BaseStatusEffect
 	
 	void Update () 
     {
-        float damage = damageCalculation *Time.deltaTime;
+        float damage = damageCalculation / duration * Time.deltaTime;
         stats.ApplyDamage(damage);        
 
         damageApplied += damage;

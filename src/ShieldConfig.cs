@@ -110,9 +110,9 @@ public class ShieldConfig : AttackBaseConfig
     {
         if (hpSheild)
         {
-            // Sets the recovery stamp even when the shield is still intact; SetRecoveryTimeStamp
-            // keeps only the first stamp until the next reset.
-            SetRecoveryTimeStamp();
+            // Stamps recovery from the break; SetRecoveryTimeStamp keeps only the first stamp until
+            // the next reset.
+            if (health <= 0) SetRecoveryTimeStamp();
             return health <= 0;
         }
             

@@ -23,9 +23,9 @@ public class ShipTilt : MonoBehaviour {
 			transform.Rotate(0, 0, turnAmount * Time.deltaTime, Space.Self);
 		}
 		else if (ptc.inputDevice.Direction.X == 0){
-			// Eases z back toward 0 by 5*deltaTime of the gap each frame. At 90 fps that is about
-			// 5.6% per frame.
-			float correctAngle = Mathf.Lerp(transform.eulerAngles.z, 0, 5*Time.deltaTime);
+			// Eases z back toward 0 the short way round, by 5*deltaTime of the gap each frame. At 90
+			// fps that is about 5.6% per frame.
+			float correctAngle = Mathf.LerpAngle(transform.eulerAngles.z, 0, 5*Time.deltaTime);
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, correctAngle);
 		}
 	}

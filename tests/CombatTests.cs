@@ -107,8 +107,10 @@ public class CombatTests : SceneTest
         AttackerCombat.PerformAction(1);
         Assert.Equal(40, stats.stamina);
         Run(0.2f);
+        Assert.False(melee.box.gameObject.activeSelf);
         AttackerCombat.PerformAction(1);
 
+        Assert.False(melee.box.gameObject.activeSelf);
         Assert.Equal(1, attacks);
         Assert.Same(CombatIdle.Instance, AttackerCombat.CFSM.CurrentState);
         Run(20);
@@ -191,13 +193,18 @@ public class CombatTests : SceneTest
         Swing();
         Assert.Equal(100, OpponentStats.health);
         Assert.Equal(4, shield.health);
-        Run(0.2f);
+        Run(1);
         Swing();
         Assert.Equal(96, OpponentStats.health);
         Assert.Same(Hit.Instance, holder.CFSM.CurrentState);
         Run(0.6f);
         Assert.Same(CombatIdle.Instance, holder.CFSM.CurrentState);
         Assert.True(opponent.GetComponent<Movement>().enabled);
+        // Recovery counts from the break, not the raise.
+        holder.PerformAction(2);
+        holder.PerformAction(2);
+        Run(Frame);
+        Assert.Same(CombatIdle.Instance, holder.CFSM.CurrentState);
 
         shield.maxHealth = 0;
         Set(shield, "hpSheild", false);

@@ -181,7 +181,15 @@ public class InputTests : SceneTest
         Run(0.5f);
         Assert.Equal(315, ship.transform.eulerAngles.z, 0);
         pad.LeftStickX.SetValue(0);
+        Run(0.1f);
+        Assert.InRange(Roll(ship), -45, 0);
         Run(3);
-        Assert.Equal(0, ship.transform.eulerAngles.z, 0);
+        Assert.Equal(0, Roll(ship), 0);
+    }
+
+    static float Roll(GameObject ship)
+    {
+        float z = ship.transform.eulerAngles.z;
+        return z > 180 ? z - 360 : z;
     }
 }

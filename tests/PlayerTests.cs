@@ -66,12 +66,15 @@ public class PlayerTests : SceneTest
         player.SetActive(true);
         Run(0.1f);
 
+        // Steering through the rise and into the fall must leave gravity alone.
+        Host.SetAxis("Vertical", 1);
         Press(KeyCode.Space);
         float highest = 0;
         float fastest = 0;
         for (int i = 0; i < 120; i++)
         {
             Run(Frame);
+            if (movement.input.y < -10) Host.SetAxis("Vertical", 0);
             highest = Mathf.Clamp(player.transform.position.y, highest, 100);
             fastest = Mathf.Clamp(movement.input.y, -100, fastest);
         }

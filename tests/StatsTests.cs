@@ -53,7 +53,9 @@ public class StatsTests : SceneTest
 
         Poison poison = go.AddComponent<Poison>();
         poison.duration = 2;
-        Run(3);
+        Run(1);
+        Assert.Equal(95, stats.health, 0);
+        Run(2);
         Assert.Equal(90, stats.health, 3);
         Assert.True(poison == null);
 

@@ -192,6 +192,12 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = ((b - a) % 360f + 540f) % 360f - 180f;
+            return a + delta * Clamp01(t);
+        }
+
         public static float MoveTowards(float current, float target, float maxDelta)
         {
             if (Math.Abs(target - current) <= maxDelta) return target;
