@@ -29,7 +29,7 @@ public class AttackBox : BoxBase
     void OnTriggerEnter(Collider other)
     {
         ProcessAction(other.gameObject);
-        if (other.gameObject != myCombat.gameObject)
+        if (myCombat == null || other.gameObject != myCombat.gameObject)
         {
             gameObject.SetActive(false);
             // Explosions spawn only on level geometry or enemies.

@@ -50,8 +50,8 @@ public class CoolDown : State<Combat>
         {
             return bc.performingAction.GetCoolDown();
         }
-        // This branch only runs with a null action, so the call throws.
-        return bc.performingAction.GetClipLength();
+        // Without an action there is nothing to cool down.
+        return 0;
     }
     
 

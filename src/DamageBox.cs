@@ -25,7 +25,11 @@ public class DamageBox : BoxBase
     }
     void ClearHits()
     {
-        hitRegistry.Clear();
+        // Each Invoke frees the oldest hit: with one resetTime they fire in the order of the hits.
+        if (hitRegistry.Count > 0)
+        {
+            hitRegistry.RemoveAt(0);
+        }
     }
     void OnTriggerEnter2D(Collider2D other)
     {

@@ -28,13 +28,12 @@ public class EffectsController : MonoBehaviour {
                 a.OnValue       += OnValue;
             });
 
-        // With children included, an effect on this same object is found twice and runs twice per
-        // event.
         effects = GetComponents<EffectBase>().ToList();
 
+        // GetComponentsInChildren includes this object, whose effects are listed already.
         if (bIncludeChildrenEffects)
         {
-            effects.AddRange(GetComponentsInChildren<EffectBase>());
+            effects.AddRange(GetComponentsInChildren<EffectBase>().Except(effects));
         }
 	}
 

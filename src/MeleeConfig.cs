@@ -47,7 +47,7 @@ public class MeleeConfig : AttackBaseConfig
     }
     public override AttackBaseConfig PreProcessing(int _actionId)
     {
-        if (actionId == 0)
+        if (_actionId == 0)
         {
             Debug.LogError("Y U PASS IN A 0 ACTION ID ლ(ಠ_ಠლ)");
             return null;

@@ -37,10 +37,10 @@ public class ProjectileConfig : AttackBaseConfig
         if (attackBox == null)
         {
             attackBox = go.AddComponent<AttackBox>();
-            attackBox.explosionPrefab = explosionPrefab;
         }
 
         // Set on every spawn because a pooled object may last have been fired by another config.
+        attackBox.explosionPrefab = explosionPrefab;
         attackBox.myCombat = GetComponentInParent<Combat>();
         attackBox.attack = this;
 

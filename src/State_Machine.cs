@@ -70,9 +70,10 @@ public class StateMachine<T>
         }
         else
         {
-            // A refused Enter replays Enter on the current state, which throws if no state was set
-            // yet.
-            CurrentState.Enter(Owner);
+            // A refused Enter replays Enter on the current state, if one was set yet.
+            if (CurrentState != null) {
+                CurrentState.Enter(Owner);
+            }
         }
         // NextState is only set during a change, so a non-null value means a change is in
         // progress.

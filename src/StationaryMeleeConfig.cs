@@ -44,9 +44,8 @@ public class StationaryMeleeConfig : AttackBaseConfig
 
     public override AttackBaseConfig PreProcessing(int _actionId)
     {
-        // Checks this config's own actionId, not the requested one, so a config left with id 0
-        // never chains.
-        if(actionId == 0)
+        // A request for id 0 is refused.
+        if(_actionId == 0)
         {
             Debug.LogError("Y U PASS IN A 0 ACTION ID ლ(ಠ_ಠლ)");
             return null;

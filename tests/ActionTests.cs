@@ -26,6 +26,22 @@ public class ActionTests : SceneTest
         character.transform.position = new Vector3(0.5f, 0, 0);
         Run(Frame);
         Assert.Equal(80, stats.health);
+
+        // A second character hit half a second later is kept for its own full resetTime.
+        character.transform.position = new Vector3(5, 0, 0);
+        GameObject other = Character("Other", new Vector3(0, 0, 5));
+        other.SetActive(true);
+        CharacterStats otherStats = other.GetComponent<CharacterStats>();
+        Run(0.5f);
+        foreach (float z in positions)
+        {
+            other.transform.position = new Vector3(0, 0, z);
+            Run(0.3f);
+        }
+        Assert.Equal(90, otherStats.health);
+        other.transform.position = new Vector3(0, 0, 0.5f);
+        Run(Frame);
+        Assert.Equal(80, otherStats.health);
     }
 
     [Fact]

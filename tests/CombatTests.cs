@@ -139,6 +139,8 @@ public class CombatTests : SceneTest
         Assert.Same(CoolDown.Instance, AttackerCombat.CFSM.CurrentState);
         Run(0.2f);
         Assert.Same(CombatIdle.Instance, AttackerCombat.CFSM.CurrentState);
+        // A combat that has not attacked yet has nothing to cool down.
+        Assert.Equal(0, CoolDown.Instance.GetCoolDown(opponent.GetComponent<Combat>()));
     }
 
     [Fact]
@@ -172,6 +174,26 @@ public class CombatTests : SceneTest
         Assert.True(flying.transform.position.z < 2);
         Assert.Same(flying, Object.FindObjectsOfType<Projectile>()[0]);
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Explosion(Clone)");
+
+        // A turret with no Combat above it fires through its SpawnBox alone.
+        Run(0.5f);
+        Assert.Equal(80, OpponentStats.health);
+        ProjectileConfig turret = Make("Turret").AddComponent<ProjectileConfig>();
+        turret.transform.position = new Vector3(3, 0, 5);
+        turret.transform.rotation = Quaternion.Euler(0, -90, 0);
+        turret.damage = 10;
+        turret.speed = 10;
+        turret.ammo = ammo;
+        turret.explosionPrefab = explosion;
+        turret.box = Make("TurretSpawn", turret.transform).AddComponent<SpawnBox>();
+        turret.gameObject.SetActive(true);
+        Run(Frame);
+        turret.box.gameObject.SetActive(true);
+        Run(0.3f);
+
+        Assert.Equal(70, OpponentStats.health);
+        Assert.Empty(Object.FindObjectsOfType<Projectile>());
+        Assert.Equal(3, System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "Explosion(Clone)").Length);
     }
 
     [Fact]

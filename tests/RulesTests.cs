@@ -38,6 +38,10 @@ public class RulesTests : SceneTest
 
         Assert.Equal(new[] { "enter sticky", "enter refusing", "enter sticky", "enter next", "exit sticky", "execute sticky" }, log);
         Assert.Null(machine.NextState);
+
+        StateMachine<List<string>> unstarted = new StateMachine<List<string>>();
+        unstarted.Configure(log, new LoggedState("refusing", false, true));
+        Assert.Null(unstarted.CurrentState);
     }
 
     [Fact]

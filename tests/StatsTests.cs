@@ -93,7 +93,7 @@ public class StatsTests : SceneTest
         AudioSource source = go.AddComponent<AudioSource>();
         MeleeConfig melee = go.GetComponentInChildren<MeleeConfig>();
         melee.coolDownTime = 0.1f;
-        melee.gameObject.AddComponent<EffectsController>();
+        melee.gameObject.AddComponent<EffectsController>().bIncludeChildrenEffects = true;
         PlaySound sound = melee.gameObject.AddComponent<PlaySound>();
         sound.clip = new AudioClip { length = 0.2f };
         sound.pauseBetweenExecution = 1;
@@ -102,6 +102,8 @@ public class StatsTests : SceneTest
         spawn.prefabToSpawn = new GameObject("Spark");
         spawn.posOffset = new Vector3(0, 2, 0);
         spawn.pauseBetweenExecution = 1;
+        SpawnPrefab flash = melee.gameObject.AddComponent<SpawnPrefab>();
+        flash.prefabToSpawn = new GameObject("Flash");
         DestroyObject destroy = melee.gameObject.AddComponent<DestroyObject>();
         destroy.pauseBetweenExecution = 0.5f;
         destroy.prefabToDestroy = Make("Target");
@@ -122,6 +124,7 @@ public class StatsTests : SceneTest
         Transform[] sparks = System.Array.FindAll(go.GetComponentsInChildren<Transform>(), t => t.name == "Spark(Clone)");
         Assert.Single(sparks);
         Assert.Equal(new Vector3(0, 2, 0), sparks[0].position);
+        Assert.Equal(2, System.Array.FindAll(go.GetComponentsInChildren<Transform>(), t => t.name == "Flash(Clone)").Length);
         Assert.True(destroy.prefabToDestroy == null);
     }
 }
