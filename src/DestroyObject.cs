@@ -11,10 +11,10 @@ public class DestroyObject : EffectBase {
 
     public override void Execute()
     {
-        StartCoroutine(PrepayToDestroy());
+        StartCoroutine(PrepareToDestroy());
     }
 
-    IEnumerator PrepayToDestroy()
+    IEnumerator PrepareToDestroy()
     {
         yield return new WaitForSeconds(pauseBetweenExecution);
 

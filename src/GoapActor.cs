@@ -52,7 +52,7 @@ public abstract class GoapActor : MonoBehaviour, IGoap
     
     public virtual void actionsFinished()
     {
-        // Everything is done, we completed our actions for this gool. Hooray!
+        // Everything is done, we completed our actions for this goal. Hooray!
         if (bDebugLogging)
         {
             Debug.Log("<color=blue>Actions completed</color>");

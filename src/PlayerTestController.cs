@@ -60,7 +60,7 @@ public class PlayerTestController : MonoBehaviour {
 
         // Throws if no object is tagged MainCamera.
         mainCam = GameObject.FindGameObjectWithTag("MainCamera").transform;
-        inputDevice = GetIntialDevice;
+        inputDevice = GetInitialDevice;
 
         // -1 marks the keyboard player; any other id with no device gets no movement or attack
         // input.
@@ -224,7 +224,7 @@ public class PlayerTestController : MonoBehaviour {
     /// as well is very static. Another track which i decided to test was the Input Manager approach , which surprisingly makes much more sense, because the agents(players)
     /// are (de)-attached based on the Input profiles available. 
     /// </summary>
-    InputDevice GetIntialDevice
+    InputDevice GetInitialDevice
     {
         get
         {

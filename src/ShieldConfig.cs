@@ -13,8 +13,8 @@ public class ShieldConfig : AttackBaseConfig
     public float duration;
   
 
-    private bool hpSheild;
-    private bool timeSheild;
+    private bool hpShield;
+    private bool timeShield;
     private float timestampRecovery; 
     private float timestampDuration;
     public float recoveryTimeFromBrokenShield = 1;
@@ -28,8 +28,8 @@ public class ShieldConfig : AttackBaseConfig
     {
 		// A shield with maxHealth 0 has no health pool and blocks all damage; duration 0 means it
 		// never times out.
-		hpSheild = maxHealth > 0;
-        timeSheild = duration > 0;
+		hpShield = maxHealth > 0;
+        timeShield = duration > 0;
 
         ResetShield();
 
@@ -48,7 +48,7 @@ public class ShieldConfig : AttackBaseConfig
        // The shield stays the selected action after it is lowered; only a raised shield acts.
        if (!IsShieldActive()) return;
 
-       if(hpSheild)
+       if(hpShield)
        {
            // An intact shield absorbs the hit, and the hit that breaks it lets only the remainder
            // through. For example, 5 shield health against 8 damage lets 3 through.
@@ -88,7 +88,7 @@ public class ShieldConfig : AttackBaseConfig
         shield.SetActive(value);
         if(value)
         {
-            if(timeSheild) timestampDuration = Time.realtimeSinceStartup;
+            if(timeShield) timestampDuration = Time.realtimeSinceStartup;
         }
         
     }
@@ -97,7 +97,7 @@ public class ShieldConfig : AttackBaseConfig
     {
         // A zero timestamp means the shield has not been raised since its last reset, so it cannot
         // expire yet.
-        if (timeSheild && Time.realtimeSinceStartup - timestampDuration > duration && timestampDuration != 0)
+        if (timeShield && Time.realtimeSinceStartup - timestampDuration > duration && timestampDuration != 0)
         {
             SetRecoveryTimeStamp();
             return true;
@@ -108,7 +108,7 @@ public class ShieldConfig : AttackBaseConfig
 
     public bool IsShieldBroken()
     {
-        if (hpSheild)
+        if (hpShield)
         {
             // Stamps recovery from the break; SetRecoveryTimeStamp keeps only the first stamp until
             // the next reset.

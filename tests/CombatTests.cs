@@ -229,8 +229,8 @@ public class CombatTests : SceneTest
         Assert.Same(CombatIdle.Instance, holder.CFSM.CurrentState);
 
         shield.maxHealth = 0;
-        Set(shield, "hpSheild", false);
-        Set(shield, "timeSheild", true);
+        Set(shield, "hpShield", false);
+        Set(shield, "timeShield", true);
         shield.duration = 0.5f;
         Run(1);
         holder.PerformAction(2);
