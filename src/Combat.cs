@@ -181,10 +181,10 @@ public class Combat : BaseComponent
 
         // The attacker's transform is used for the knockback direction. A source without Combat is
         // treated as the environment.
-        Combat attackee = source.GetComponent<Combat>();
-        if (attackee != null)
+        Combat attacker = source.GetComponent<Combat>();
+        if (attacker != null)
         {
-            ApplyAttackLanded(attackee, attack);
+            ApplyAttackLanded(attacker, attack);
         }
         else
         {

@@ -33,7 +33,7 @@ public class Movement : ActionBasedComponent<Movement>
     /// grounded and in Continuous. A zero input returns early so LookRotation never gets a zero
     /// vector.
     /// </summary>
-    public static void FaceMovementDirection(Vector3 _input, GameObject obj, float forwardRotation = 15f)
+    public static void FaceMovementDirection(Vector3 _input, GameObject obj, float rotationSpeed = 15f)
     {
         if (_input.magnitude == 0) { return; } // deal with 0 result OMG
 
@@ -58,7 +58,7 @@ public class Movement : ActionBasedComponent<Movement>
 
         // The Slerp fraction is deltaTime times the speed, e.g. 0.016 * 15 = 0.24 of the way per
         // frame, so the turn eases out.
-        obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, Quaternion.LookRotation(fwdDir), Time.deltaTime * forwardRotation);
+        obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, Quaternion.LookRotation(fwdDir), Time.deltaTime * rotationSpeed);
     }
 
     public void Awake()

@@ -10,17 +10,17 @@ public class Poison : BaseStatusEffect
     [Range(0,100)]
     [Header("Percentage Value")]
     public int dps = 10;
-    private float damageCalculation;
+    private float totalDamage;
     private float damageApplied;
 	void Start () 
     {
         // Taken once at Start, so healing or further damage does not change the total.
-        damageCalculation = (((float)dps/100) * stats.health);
+        totalDamage = (((float)dps/100) * stats.health);
 	}
 	
 	void Update () 
     {
-        float damage = damageCalculation / duration * Time.deltaTime;
+        float damage = totalDamage / duration * Time.deltaTime;
         stats.ApplyDamage(damage);        
 
         damageApplied += damage;
@@ -32,7 +32,7 @@ public class Poison : BaseStatusEffect
         // a final hit.
         if (durationPercentage >= 1)
         {
-            stats.ApplyDamage(damageCalculation - damageApplied);
+            stats.ApplyDamage(totalDamage - damageApplied);
         }
         base.OnDisable();
     }

@@ -27,11 +27,11 @@ public class StandardEnemy : EnemyActor
     public override HashSet<KeyValuePair<string, object>> getWorldState()
     {
         HashSet<KeyValuePair<string, object>> world = new HashSet<KeyValuePair<string, object>>();
-        bool bCheckAlert;
+        bool bDeferToNextGoal;
         foreach (AlternativeGoal g in alternativeGoals)
         {
-            bCheckAlert = g.AddWorldData(world);
-            if (!bCheckAlert)
+            bDeferToNextGoal = g.AddWorldData(world);
+            if (!bDeferToNextGoal)
             {
                 // Early return skips the default facts below, so the chosen goal's data is the
                 // full world state.
@@ -47,11 +47,11 @@ public class StandardEnemy : EnemyActor
     public override HashSet<KeyValuePair<string, object>> createGoalState()
     {
         HashSet<KeyValuePair<string, object>> goal = new HashSet<KeyValuePair<string, object>>();        
-        bool bCheckAlert;
+        bool bDeferToNextGoal;
         foreach (AlternativeGoal g in alternativeGoals)
         {
-            bCheckAlert = g.AddGoal(goal);
-            if (!bCheckAlert)
+            bDeferToNextGoal = g.AddGoal(goal);
+            if (!bDeferToNextGoal)
             {
                 return goal;
             }
