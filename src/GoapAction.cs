@@ -222,7 +222,7 @@ public abstract class GoapAction : MonoBehaviour
     public T FindNearest<T>(GameObject agent) where T : MonoBehaviour
     {
         // Searches every active object of type T in the scene on each call.
-        return (FindNearest<T>(agent, (T[])FindObjectsOfType<T>()));
+        return (FindNearest<T>(agent, FindObjectsOfType<T>()));
     }
 
     public void OnDrawGizmosSelected()

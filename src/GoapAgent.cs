@@ -255,9 +255,7 @@ public sealed class GoapAgent : MonoBehaviour {
 	}
 
 	public static string prettyPrint(GoapAction action) {
-		String s = string.Empty;
-		s += action.GetType().Name;
-		return s;
+		return action.GetType().Name;
 	}
 
 	// Hard cancel, no checks

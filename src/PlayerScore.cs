@@ -15,9 +15,9 @@ public class PlayerScore : MonoBehaviour {
 	void Start ()
 	{
         // Icons are pushed in array order, so OnDeath hides the last entry of lives first.
-        foreach (System.Object obj in lives)
+        foreach (GameObject obj in lives)
         {
-            stack_lives.Push((GameObject)obj);
+            stack_lives.Push(obj);
         }
         player.OnScoreUpdate += ScoreUpdate;
         // The player's stats may not be set yet, so they are taken from its object.

@@ -19,7 +19,7 @@ public class SpawnPrefab : EffectBase {
         {
             // The offset is added in world space without the object's rotation, and the spawned
             // rotation ignores this object's facing.
-            GameObject go = Instantiate(prefabToSpawn, transform.position + posOffset, Quaternion.Euler(rotOffset)) as GameObject;
+            GameObject go = Instantiate(prefabToSpawn, transform.position + posOffset, Quaternion.Euler(rotOffset));
             go.transform.parent = transform.parent;
         }
 

@@ -37,7 +37,7 @@ public class VegetationSpawn : MonoBehaviour
         // the loop.
         Vector3 v = transform.position + (Quaternion.Euler (new Vector3 (0, 360f / numOfObjs * i, 0)) * new Vector3 (0, 0, 1) * radius);
         GameObject go;
-        go = Instantiate(spawnObj, v, Quaternion.identity) as GameObject;
+        go = Instantiate(spawnObj, v, Quaternion.identity);
         // Parented so the spawned plants move and are destroyed with the spawner.
         go.transform.parent = transform;
     }
